@@ -1,3 +1,5 @@
+using System;
+
 namespace Zalvidex.Mobile.Configuration
 {
     public static class Constants
@@ -19,7 +21,7 @@ namespace Zalvidex.Mobile.Configuration
             public const string IdentityToken = "IdentityToken";
             public const string AppPrefix = "dietplanmobileapp";
 
-            public const string Authority = "https://connect.identity-provider.example";
+            public static string Authority => Environment.GetEnvironmentVariable("ZALVIDEX_AUTHORITY") ?? "https://connect.zalvidex.example";
             public const string ExpirationTimestamp = "ExpirationTimestamp";
         }
 

@@ -26,7 +26,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 // The request needs no body; the recipe code in the path carries all the input.
                 var responce = await client.PostAsync($"recipes/favorite/{code}", new StringContent(string.Empty));
@@ -40,7 +40,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 var responce = await client.GetAsync("recipes/favorite");
                 if (responce.IsSuccessStatusCode)

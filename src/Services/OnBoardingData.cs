@@ -26,7 +26,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 // PUT sends the whole details object, so fields left null are sent as null along
                 // with the rest.
@@ -43,7 +43,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 var response = await client.DeleteAsync("client-onboard");
                 if (!response.IsSuccessStatusCode)
@@ -59,7 +59,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 var response = await client.GetAsync("client-onboard/details");
                 if (response.IsSuccessStatusCode)

@@ -27,7 +27,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 var response = await client.GetAsync("client-onboard/available-diet-plans-new");
                 // Status is checked before reading the body so an error page is never parsed as

@@ -24,7 +24,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 var responce = await client.GetAsync($"recipes/{code}/details");
                 // A missing recipe throws a general Exception here, not a dedicated not-found

@@ -27,7 +27,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 await client.PostAsync("recipes/shopping-list/generate", new StringContent(string.Empty));
             }
@@ -40,7 +40,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 // DayOfWeek values serialize as numbers by default in Json.NET, e.g. Monday as 1.
                 var content = new StringContent(JsonConvert.SerializeObject(daysOfWeek), Encoding.UTF8, "application/json");
@@ -56,7 +56,7 @@ namespace Zalvidex.Mobile.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.zalvidex.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 var content = new StringContent(JsonConvert.SerializeObject(daysOfWeek), Encoding.UTF8, "application/json");
                 var response = await client.PostAsync("recipes/shopping-list", content);

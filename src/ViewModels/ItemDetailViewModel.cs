@@ -2,10 +2,12 @@ using Microsoft.AppCenter.Crashes;
 using Zalvidex.Mobile.Logic;
 using Zalvidex.Mobile.Models;
 using Zalvidex.Mobile.Services;
+using Prism.Commands;
 using Prism.Navigation;
 using System;
 using System.Globalization;
 using System.Net.Http;
+using System.Windows.Input;
 
 namespace Zalvidex.Mobile.ViewModels
 {
@@ -15,6 +17,7 @@ namespace Zalvidex.Mobile.ViewModels
     public class ItemDetailViewModel : ViewModelBase
     {
         private readonly IRecipeDetailData _recipeDetailRepository;
+        private readonly IFavoriteData _favoriteRepository;
 
         private RecipeDetail _item;
         public RecipeDetail Item
@@ -37,10 +40,15 @@ namespace Zalvidex.Mobile.ViewModels
             set => SetProperty(ref _displayVitamins, value);
         }
 
-        public ItemDetailViewModel(INavigationService navigation, IRecipeDetailData detail)
+        public ICommand ToggleFavoriteRecipeCommand { get; }
+
+        public ItemDetailViewModel(INavigationService navigation, IRecipeDetailData detail, IFavoriteData favoriteRepository)
             : base(navigation)
         {
             _recipeDetailRepository = detail;
+            _favoriteRepository = favoriteRepository;
+            // The parameter is the shown recipe's code.
+            ToggleFavoriteRecipeCommand = new DelegateCommand<string>(async code => await _favoriteRepository.ToggleItemAsync(code));
         }
 
         public override async void OnNavigatedTo(INavigationParameters parameters)

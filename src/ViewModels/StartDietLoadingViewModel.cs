@@ -41,7 +41,7 @@ namespace Zalvidex.Mobile.ViewModels
             await Task.Delay(2500);
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://api.menu-service.example/");
+                client.BaseAddress = new Uri(Configuration.Settings.MenuUrl);
                 
                 client.SetBearerToken(await SecureStorage.GetAsync("AccessToken"));
                 

@@ -1,7 +1,6 @@
 using System;
 using System.Net.Http;
 using System.Windows.Input;
-using FFImageLoading;
 using IdentityModel.Client;
 using Microsoft.AppCenter.Crashes;
 using Zalvidex.Mobile.Resources;

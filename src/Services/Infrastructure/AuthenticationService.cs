@@ -49,7 +49,7 @@ namespace Zalvidex.Mobile.Services.Infrastructure
             var browser = DependencyService.Get<IBrowser>();
             var options = new OidcClientOptions
             {
-                Authority = "https://connect.zalvidex.example",
+                Authority = Configuration.Constants.Auth.Authority,
                 ClientId = "YOUR_OIDC_CLIENT_ID",
                 Scope = "openid profile email customAPI offline_access",
                 RedirectUri = "zalvidexmobileapp:loginCallback",
@@ -78,7 +78,7 @@ namespace Zalvidex.Mobile.Services.Infrastructure
             var browser = DependencyService.Get<IBrowser>();
             var options = new OidcClientOptions
             {
-                Authority = "https://connect.zalvidex.example",
+                Authority = Configuration.Constants.Auth.Authority,
                 ClientId = "YOUR_OIDC_CLIENT_ID",
                 Scope = "openid profile email customAPI offline_access",
                 RedirectUri = "zalvidexmobileapp:loginCallback",
@@ -104,7 +104,7 @@ namespace Zalvidex.Mobile.Services.Infrastructure
         {
             var options = new OidcClientOptions
             {
-                Authority = "https://connect.zalvidex.example",
+                Authority = Configuration.Constants.Auth.Authority,
                 ClientId = "YOUR_OIDC_CLIENT_ID",
                 Scope = "openid profile email customAPI offline_access",
                 RedirectUri = "zalvidexmobileapp:loginCallback",
