@@ -94,6 +94,8 @@ namespace Prism.Navigation
     /// </summary>
     public class PageNavigationService : INavigationService
     {
+        private static bool _replacing;
+
         private readonly Page _page;
 
         public PageNavigationService(Page page)
@@ -118,12 +120,14 @@ namespace Prism.Navigation
             {
                 left = application.MainPage == null ? new List<Page>() : ShownPages(application.MainPage).ToList();
                 var modals = application.MainPage?.Navigation.ModalStack;
+                _replacing = true;
                 while (modals?.Count > 0)
                 {
                     left.AddRange(ShownPages(modals.Last()));
                     await application.MainPage.Navigation.PopModalAsync(false);
                 }
 
+                _replacing = false;
                 application.MainPage = target;
             }
             else if (_page is MasterDetailPage masterDetail)
@@ -159,25 +163,37 @@ namespace Prism.Navigation
         }
 
         /// <summary>
-        /// Pops the calling page, modal or pushed, and tells the page shown again.
+        /// Pops the calling page, modal or pushed; OnPopped tells the pages.
         /// </summary>
         public async Task GoBackAsync()
         {
-            var navigation = Application.Current.MainPage.Navigation;
             var navigationPage = FindNavigationPage(_page);
-            Page shown;
             if (navigationPage != null && navigationPage.CurrentPage == _page && navigationPage.Navigation.NavigationStack.Count > 1)
             {
                 await navigationPage.PopAsync(false);
-                shown = navigationPage.CurrentPage;
             }
             else
             {
-                await navigation.PopModalAsync(false);
-                shown = navigation.ModalStack.LastOrDefault() ?? Application.Current.MainPage;
+                await Application.Current.MainPage.Navigation.PopModalAsync(false);
+            }
+        }
+
+        /// <summary>
+        /// After any pop, by GoBackAsync or the platform's back button, the page left and the page
+        /// shown again are told, except while a main page replaces the modal ones.
+        /// </summary>
+        internal static void OnPopped(Page popped, Page shown)
+        {
+            if (_replacing)
+            {
+                return;
             }
 
-            GetViewModel<INavigatedAware>(_page)?.OnNavigatedFrom(new NavigationParameters());
+            foreach (var page in ShownPages(popped))
+            {
+                GetViewModel<INavigatedAware>(page)?.OnNavigatedFrom(new NavigationParameters());
+            }
+
             foreach (var page in ShownPages(shown))
             {
                 GetViewModel<INavigatedAware>(page)?.OnNavigatedTo(new NavigationParameters());
@@ -229,6 +245,11 @@ namespace Prism.Navigation
 
             var page = ((PrismApplication)Application.Current).CreatePage(queryStart < 0 ? segment : segment.Substring(0, queryStart));
             created.Add((page, pageParameters));
+            if (page is NavigationPage pushing)
+            {
+                pushing.Popped += (sender, args) => OnPopped(args.Page, pushing.CurrentPage);
+            }
+
             if (segments.Count > 0)
             {
                 var child = await CreatePageAsync(segments, parameters, created);

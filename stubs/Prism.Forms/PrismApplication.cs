@@ -1,6 +1,7 @@
 // Stand-in for Prism.Forms (not served): the application, its container and registrations.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Navigation;
@@ -47,6 +48,7 @@ namespace Prism
             platformInitializer?.RegisterTypes(this);
             RegisterTypes(this);
             NavigationService = new PageNavigationService(null);
+            ModalPopped += (sender, args) => PageNavigationService.OnPopped(args.Modal, MainPage.Navigation.ModalStack.LastOrDefault() ?? MainPage);
             OnInitialized();
         }
 
