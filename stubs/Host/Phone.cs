@@ -172,7 +172,7 @@ namespace Zalvidex.Host
                 var inner = page is MasterDetailPage masterDetail ? new[] { masterDetail.Master, masterDetail.Detail }
                     : page is NavigationPage navigation ? navigation.Navigation.NavigationStack
                     : (page as TabbedPage)?.Children ?? Enumerable.Empty<Page>();
-                foreach (var child in inner.Where(p => p?.IsPlatformEnabled == false))
+                foreach (var child in inner.Where(p => p != null))
                 {
                     pages.Push(child);
                 }

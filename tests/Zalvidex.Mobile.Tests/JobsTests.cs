@@ -1,0 +1,381 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Plugin.Settings;
+using Xunit;
+using Zalvidex.Mobile.Resources;
+
+namespace Zalvidex.Mobile.Tests
+{
+    /// <summary>
+    /// One test for each job of the app: the app on the host stand-in against the stand-in server,
+    /// driven through the host's input as a person would.
+    /// </summary>
+    [Collection("App")]
+    public class JobsTests
+    {
+        private static readonly object Child = new { Name = "Ana", DiversificationType = "Clasic", IsBoy = false };
+        private static readonly object ChildAndDays = new { Name = "Ana", DiversificationType = "Clasic", IsBoy = false, HeadStartDays = 2, AllowEggs = true, AllowMilk = true };
+
+        [Fact]
+        public void Job01_StartAndSignIn_OpensTheFirstOnboardingStep()
+        {
+            using (var session = new Session())
+            {
+                Assert.Matches("=== (LoadingPage|LoginPage)", session.Phone.Screen);
+                session.Wait(Localization.OnBoardingBasicInfoTitle);
+
+                Assert.NotNull(session.Stored("IdentityToken"));
+                Assert.Equal("parinte@exemplu.ro", (string)session.Api(HttpMethod.Get, "client-details")["email"]);
+            }
+        }
+
+        [Fact]
+        public void Job02_Language_DeviceCultureIsSavedOnTheServerAndLocally()
+        {
+            using (var session = new Session())
+            {
+                session.Wait(Localization.OnBoardingBasicInfoTitle);
+
+                Assert.Equal("ro-RO", (string)session.Api(HttpMethod.Get, "client-details")["languageCode"]);
+                Assert.Equal("ro-RO", session.Stored("CurrentCultureCode"));
+            }
+        }
+
+        [Fact]
+        public void Job03_OnboardingChild_AsksForTheTypeThenSavesAndMovesOn()
+        {
+            using (var session = new Session())
+            {
+                session.Wait(Localization.OnBoardingBasicInfoTitle);
+                Assert.Contains(Localization.OnBoardValidationAlert, session.Tap(Localization.OnBoardingNext));
+                session.Do("ok");
+
+                session.Act("type", "entry:", "Ana");
+                session.Tap("button: lui");
+                session.Act("pick", "picker", Localization.ProfileDiversificationTypeClassic);
+                session.Tap(Localization.OnBoardingNext);
+                session.Wait(Localization.OnBoardingDiversificationTitle.ToUpper());
+
+                var details = session.Api(HttpMethod.Get, "client-onboard/details");
+                Assert.Equal("Ana", (string)details["name"]);
+                Assert.True((bool)details["isBoy"]);
+                Assert.Equal("Clasic", (string)details["diversificationType"]);
+            }
+        }
+
+        [Fact]
+        public void Job04_OnboardingDiversification_MoreThanTenDaysIsTooLateAndLeadsBack()
+        {
+            using (var session = Session.SignedIn(Child))
+            {
+                session.Wait(Localization.OnBoardingDiversificationTitle.ToUpper());
+                for (var i = 0; i < 11; i++)
+                {
+                    session.Tap("button: +");
+                }
+
+                Assert.Contains(Localization.OnBoardingDiversificationStarted10PlusDays.ToUpper(), session.Phone.Screen);
+                session.Tap($"button: {Localization.Yes.ToUpper()}");
+                session.Tap(Localization.OnBoardingNext);
+                session.Wait(Localization.OnBoardingDiversificationTooLate);
+
+                var details = session.Api(HttpMethod.Get, "client-onboard/details");
+                Assert.Equal(JTokenType.Null, details["headStartDays"].Type);
+                Assert.False((bool)details["allowMilk"]);
+                Assert.True((bool)details["allowEggs"]);
+
+                session.Tap(Localization.OnBoardingBack);
+                session.Wait(Localization.OnBoardingDiversificationStarted0Days.ToUpper());
+            }
+        }
+
+        [Fact]
+        public void Job05_OnboardingPlan_IngredientsNarrowThePlansAndTheFirstHoldingThemIsSaved()
+        {
+            using (var session = Session.SignedIn(ChildAndDays))
+            {
+                session.Wait(Localization.OnBoardingSelectPlanTitle);
+                Assert.Contains(Localization.OnBoardValidationAlert, session.Tap(Localization.OnBoardingNext));
+                session.Do("ok");
+
+                var screen = session.Tap("piept de pui");
+                Assert.Contains("fulgi de ovăz · [not selected] (disabled)", screen);
+                session.Tap(Localization.OnBoardingNext);
+                session.Wait(Localization.StartDietMenuTitle);
+
+                Assert.Equal("CARNE-LEGUME-FRUCTE", (string)session.Api(HttpMethod.Get, "client-onboard/details")["dietPlanCode"]);
+            }
+        }
+
+        [Fact]
+        public void Job06_StartDiet_BuildsTheMenuFromTheHeadStartDateOrAlerts()
+        {
+            using (var session = Session.SignedIn(Session.Answers(headStartDays: 3)))
+            {
+                var start = DateTime.Today.AddDays(-3);
+                Assert.Contains($"date: {start:yyyy-MM-dd} (disabled)", session.Wait(Localization.StartDietMenuTitle));
+
+                session.Api(HttpMethod.Delete, "client-onboard");
+                session.Tap(Localization.StartDietMenuButton);
+                session.Wait(Localization.StartDietMenuPreparationError);
+                session.Do("ok");
+
+                session.Wait($"date: {DateTime.Today:yyyy-MM-dd}");
+                session.Api(HttpMethod.Put, "client-onboard", Session.Answers(headStartDays: 3));
+                Assert.Contains(Localization.WaitForABit, session.Tap(Localization.StartDietMenuButton));
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+
+                Assert.Equal(DateTime.Today, (DateTime)session.Api(HttpMethod.Get, "recipes").First["dateRecommended"]);
+            }
+        }
+
+        [Fact]
+        public void Job07_WeeklyPlan_ShowsDaysAndMealsInOrderRefreshesAndOpensTheSources()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                var screen = session.Wait($"({DateTime.Today.AddDays(6):dd.MM.yyyy})");
+                var days = Enumerable.Range(0, 7).Select(d => screen.IndexOf($"({DateTime.Today.AddDays(d):dd.MM.yyyy})")).ToList();
+                Assert.Equal(days.OrderBy(i => i), days);
+                var meals = new[] { Localization.Breakfast, Localization.MorningSnack, Localization.Lunch, Localization.EveningSnack, Localization.Dinner }
+                    .Select(meal => screen.IndexOf($"-- {meal.ToLower()} --")).ToList();
+                Assert.Equal(meals.OrderBy(i => i), meals);
+                Assert.True(meals[0] > 0 && meals[4] < days[1]);
+                Assert.Contains(CultureInfo.GetCultureInfo("ro-RO").DateTimeFormat.GetDayName(DateTime.Today.DayOfWeek).ToUpper(), screen);
+                Assert.Contains("6+", screen);
+                Assert.DoesNotContain("♥ red", screen);
+
+                session.Api(HttpMethod.Post, $"recipes/favorite/{session.Api(HttpMethod.Get, "recipes").First["code"]}");
+                Assert.Contains("♥ red", session.Do("refresh 1"));
+
+                session.Tap(Localization.RecommendationSources);
+                Assert.Contains("[browser] https://dietplan.example/ro/sursele-recomandarilor/", session.Printed);
+            }
+        }
+
+        [Fact]
+        public void Job08_FavouriteFromThePlan_TogglesOnTheServerAndPlaysWhenAdding()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                Assert.Contains("[sound] system sounds off", session.Printed);
+
+                Assert.Contains("♥ red", session.Tap("♡ gray"));
+                Assert.Contains("[sound] plays", session.Printed);
+                Assert.Single(session.Api(HttpMethod.Get, "recipes/favorite"));
+
+                Assert.DoesNotContain("♥ red", session.Tap("♥ red"));
+                Assert.Empty(session.Api(HttpMethod.Get, "recipes/favorite"));
+                Assert.Single(session.Printed.Split("[sound] plays").Skip(1));
+            }
+        }
+
+        [Fact]
+        public void Job09_RecipePage_ShowsTheRecipeAndItsHeartTogglesTheFavourite()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                var first = session.Api(HttpMethod.Get, "recipes").First;
+                var detail = session.Api(HttpMethod.Get, $"recipes/{first["code"]}/details");
+
+                session.Tap(((string)first["name"]).ToLower());
+                var screen = session.Wait(Localization.PreparationMode);
+                Assert.Contains((string)detail["name"], screen);
+                Assert.Contains((string)detail["summary"], screen);
+                Assert.Contains(string.Join(", ", detail["vitamins"].Values<string>()), screen);
+                var composition = detail["composition"].First;
+                Assert.Contains($"{((decimal)composition["quantity"]).ToString("0.##", CultureInfo.GetCultureInfo("ro-RO"))} {composition["measurementUnitName"]} {composition["ingredientName"]}", screen);
+                var steps = detail["steps"].OrderBy(step => (int)step["order"]).Select(step => screen.IndexOf($"{step["title"]}. {step["description"]}")).ToList();
+                Assert.Equal(steps.OrderBy(i => i), steps);
+                Assert.True(steps[0] > screen.IndexOf(Localization.PreparationMode));
+
+                session.Tap("image button");
+                Assert.Equal((string)first["code"], (string)session.Api(HttpMethod.Get, "recipes/favorite").Single()["code"]);
+            }
+        }
+
+        [Fact]
+        public void Job10_FavouritesTab_ReloadsWhenShownAndOpensTheRecipe()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                var recipes = session.Api(HttpMethod.Get, "recipes").Select(r => (string)r["name"]).Distinct().ToList();
+                session.Api(HttpMethod.Post, $"recipes/favorite/{session.Api(HttpMethod.Get, "recipes").First["code"]}");
+                Assert.Contains(recipes[0], session.Do("tab 2"));
+
+                session.Do("tab 1");
+                session.Api(HttpMethod.Post, $"recipes/favorite/{session.Api(HttpMethod.Get, "recipes").First(r => (string)r["name"] == recipes[1])["code"]}");
+                Assert.Contains(recipes[1], session.Do("tab 2"));
+
+                session.Tap(recipes[1]);
+                Assert.Contains(recipes[1], session.Wait(Localization.PreparationMode));
+            }
+        }
+
+        [Fact]
+        public void Job11_ShoppingList_GeneratesChecksFiltersByDayAndShares()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                var screen = session.Do("tab 3");
+                var end = DateTime.Today.AddDays(6);
+                Assert.Contains($"{Localization.ShoppingList} {DateTime.Today.Day}-{end.Day} {CultureInfo.GetCultureInfo("ro-RO").DateTimeFormat.GetAbbreviatedMonthName(end.Month)}", screen);
+                Assert.Contains("(no items)", screen);
+
+                screen = session.Tap("baseline_refresh");
+                Assert.DoesNotContain("(no items)", screen);
+                var item = (string)session.Api(HttpMethod.Post, "recipes/shopping-list", Enumerable.Range(0, 7)).SelectToken("currentShoppingList[0].ingredientName");
+                Assert.Contains($"~~{item}~~", session.Tap(item));
+                Assert.True((bool)session.Api(HttpMethod.Post, "recipes/shopping-list", Enumerable.Range(0, 7))["currentShoppingList"].Single(i => (string)i["ingredientName"] == item)["checked"]);
+                var rows = session.Do("refresh 3").Split(Environment.NewLine).Where(line => line.Contains(" · ")).ToList();
+                Assert.Contains($"~~{item}~~", rows.Last());
+
+                var monday = $"button: {Localization.ShoppingListMonday.ToUpper()}";
+                Assert.Contains($"{monday} [inactive]", session.Tap(monday));
+
+                Assert.Contains("Generare", session.Tap("baseline_refresh"));
+                session.Do("no");
+                session.Tap("Share");
+                var shared = session.Printed.Substring(session.Printed.IndexOf("[share]"));
+                Assert.DoesNotContain(item, shared);
+                Assert.Contains(" grame", shared);
+            }
+        }
+
+        [Fact]
+        public void Job12_Profile_ShowsTheChildAndSavesTheEdits()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                session.Do("menu");
+                session.Tap(Localization.ProfileInfo);
+                var screen = session.Wait("entry: \"Ana\"");
+                Assert.Contains($"[{Localization.ProfileDiversificationTypeClassic}]", screen);
+                Assert.Contains($"[{Localization.Yes}]", screen);
+                Assert.Contains("entry: \"5000\"", screen);
+
+                session.Act("type", "entry: \"Ana\"", "Maria");
+                session.Act("type", "entry: \"5000\"", "7200");
+                session.Tap(Localization.Save);
+
+                Assert.Equal("Maria", (string)session.Api(HttpMethod.Get, "client-onboard/details")["name"]);
+                Assert.Equal(7200, CrossSettings.Current.GetValueOrDefault("weight_key", 0));
+            }
+        }
+
+        [Fact]
+        public void Job13_Reset_ClearsTheAnswersAndRestartsOnboardingOrAlertsWhenRefused()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                session.Do("menu");
+                session.Tap(Localization.ProfileInfo);
+                session.Wait("entry: \"Ana\"");
+
+                session.Api(HttpMethod.Delete, "client-onboard");
+                Assert.Contains("Nu se mai poate reseta", session.Tap(Localization.ProfileResetDetails));
+                session.Do("ok");
+
+                session.Api(HttpMethod.Put, "client-onboard", Session.Answers());
+                session.Tap(Localization.ProfileResetDetails);
+                session.Wait(Localization.OnBoardingBasicInfoTitle);
+                Assert.Equal(JTokenType.Null, session.Api(HttpMethod.Get, "client-onboard/details")["name"].Type);
+            }
+        }
+
+        [Fact]
+        public void Job14_Account_OpensTheAccountPagesAndDeletionSignsOut()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                var identityToken = session.Stored("IdentityToken");
+                session.Do("menu");
+                session.Tap(Localization.ProfileInfo);
+                session.Wait("entry: \"Ana\"");
+
+                session.Tap(Localization.BasicSettingsChangePassword);
+                Assert.Contains("[launcher] https://accounts.weaning-planner.example/AccountPassword/ForgotPassword?isMobile=true&cultureCode=ro-RO", session.Printed);
+                Assert.Contains(Localization.PendingLogoutTagline, session.Tap(Localization.BasicSettingsDeleteProfile));
+                Assert.Contains("[launcher] https://accounts.weaning-planner.example/AccountDelete/DeleteAccount?isMobile=true&cultureCode=ro-RO", session.Printed);
+                Assert.Null(session.Stored("AccessToken"));
+
+                session.Tap($"button: {Localization.PendingLogoutButton.ToUpper()}");
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                Assert.NotEqual(identityToken, session.Stored("IdentityToken"));
+            }
+        }
+
+        [Fact]
+        public void Job15_LogOut_EndsTheSessionAndSignsInAgain()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                var refreshToken = session.Stored("RefreshToken");
+                session.Do("menu");
+                session.Tap(Localization.ProfileInfo);
+                session.Wait("entry: \"Ana\"");
+
+                session.Tap(Localization.BasicSettingsLogout);
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+
+                Assert.NotEqual(refreshToken, session.Stored("RefreshToken"));
+                Assert.False(session.Refresh(refreshToken));
+            }
+        }
+
+        [Fact]
+        public void Job16_MenuAndAbout_OpenTheTabsAndTheAboutPage()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                session.Do("menu");
+                Assert.Contains($"[{Localization.FavoriteRecipes}]", session.Tap(Localization.FavoriteRecipes));
+                session.Do("menu");
+                Assert.Contains($"[{Localization.ShoppingList}]", session.Tap(Localization.ShoppingList));
+                session.Do("menu");
+                Assert.Contains($"[{Localization.DailyPlan}]", session.Tap(Localization.DailyPlan));
+
+                session.Do("menu");
+                var screen = session.Tap(Localization.About);
+                Assert.Contains(typeof(App).Assembly.GetName().Version.ToString(), screen);
+                Assert.Contains(System.Runtime.InteropServices.RuntimeInformation.OSDescription, screen);
+                session.Tap(Localization.AboutPageInfoFromSourcesText);
+                Assert.Contains($"[browser] {Localization.AboutPageInfoFromSourcesUrl}", session.Printed);
+            }
+        }
+
+        [Fact]
+        public void Job17_Session_SurvivesARestartRefreshesNearExpiryAndSignsInWhenRefused()
+        {
+            using (var session = Session.SignedIn(Session.Answers(), withPlan: true, tokenLifetime: 20))
+            {
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                var identityToken = session.Stored("IdentityToken");
+                session.Restart();
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                Assert.Equal(identityToken, session.Stored("IdentityToken"));
+
+                var accessToken = session.Stored("AccessToken");
+                session.Do("refresh 1");
+                Assert.NotEqual(accessToken, session.Stored("AccessToken"));
+
+                session.EndSession();
+                session.Do("refresh 1");
+                session.Wait($"({DateTime.Today:dd.MM.yyyy})");
+                Assert.NotEqual(identityToken, session.Stored("IdentityToken"));
+            }
+        }
+    }
+}
