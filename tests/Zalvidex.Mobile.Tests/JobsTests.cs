@@ -196,6 +196,7 @@ namespace Zalvidex.Mobile.Tests
 
                 session.Tap("image button");
                 Assert.Equal((string)first["code"], (string)session.Api(HttpMethod.Get, "recipes/favorite").Single()["code"]);
+                Assert.Contains("♥ red", session.Do("back"));
             }
         }
 
