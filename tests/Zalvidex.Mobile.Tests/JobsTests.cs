@@ -149,7 +149,8 @@ namespace Zalvidex.Mobile.Tests
                 Assert.DoesNotContain("♥ red", screen);
 
                 session.Api(HttpMethod.Post, $"recipes/favorite/{session.Api(HttpMethod.Get, "recipes").First["code"]}");
-                Assert.Contains("♥ red", session.Do("refresh 1"));
+                session.Do("refresh 1");
+                session.Wait("♥ red");
 
                 session.Tap(Localization.RecommendationSources);
                 Assert.Contains("[browser] https://dietplan.example/ro/sursele-recomandarilor/", session.Printed);
@@ -166,10 +167,10 @@ namespace Zalvidex.Mobile.Tests
 
                 Assert.Contains("♥ red", session.Tap("♡ gray"));
                 Assert.Contains("[sound] plays", session.Printed);
-                Assert.Single(session.Api(HttpMethod.Get, "recipes/favorite"));
+                Session.Until(() => session.Api(HttpMethod.Get, "recipes/favorite").Count() == 1, "the recipe is a favourite");
 
                 Assert.DoesNotContain("♥ red", session.Tap("♥ red"));
-                Assert.Empty(session.Api(HttpMethod.Get, "recipes/favorite"));
+                Session.Until(() => !session.Api(HttpMethod.Get, "recipes/favorite").Any(), "the recipe is no favourite");
                 Assert.Single(session.Printed.Split("[sound] plays").Skip(1));
             }
         }
@@ -195,8 +196,9 @@ namespace Zalvidex.Mobile.Tests
                 Assert.True(steps[0] > screen.IndexOf(Localization.PreparationMode));
 
                 session.Tap("image button");
-                Assert.Equal((string)first["code"], (string)session.Api(HttpMethod.Get, "recipes/favorite").Single()["code"]);
-                Assert.Contains("♥ red", session.Do("back"));
+                Session.Until(() => (string)session.Api(HttpMethod.Get, "recipes/favorite").SingleOrDefault()?["code"] == (string)first["code"], "the recipe is a favourite");
+                session.Do("back");
+                session.Wait("♥ red");
             }
         }
 
@@ -208,11 +210,13 @@ namespace Zalvidex.Mobile.Tests
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
                 var recipes = session.Api(HttpMethod.Get, "recipes").Select(r => (string)r["name"]).Distinct().ToList();
                 session.Api(HttpMethod.Post, $"recipes/favorite/{session.Api(HttpMethod.Get, "recipes").First["code"]}");
-                Assert.Contains(recipes[0], session.Do("tab 2"));
+                session.Do("tab 2");
+                session.Wait(recipes[0]);
 
                 session.Do("tab 1");
                 session.Api(HttpMethod.Post, $"recipes/favorite/{session.Api(HttpMethod.Get, "recipes").First(r => (string)r["name"] == recipes[1])["code"]}");
-                Assert.Contains(recipes[1], session.Do("tab 2"));
+                session.Do("tab 2");
+                session.Wait(recipes[1]);
 
                 session.Tap(recipes[1]);
                 Assert.Contains(recipes[1], session.Wait(Localization.PreparationMode));
@@ -225,18 +229,17 @@ namespace Zalvidex.Mobile.Tests
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
-                var screen = session.Do("tab 3");
+                session.Do("tab 3");
                 var end = DateTime.Today.AddDays(6);
-                Assert.Contains($"{Localization.ShoppingList} {DateTime.Today.Day}-{end.Day} {CultureInfo.GetCultureInfo("ro-RO").DateTimeFormat.GetAbbreviatedMonthName(end.Month)}", screen);
-                Assert.Contains("(no items)", screen);
+                Assert.Contains("(no items)", session.Wait($"{Localization.ShoppingList} {DateTime.Today.Day}-{end.Day} {CultureInfo.GetCultureInfo("ro-RO").DateTimeFormat.GetAbbreviatedMonthName(end.Month)}"));
 
-                screen = session.Tap("baseline_refresh");
-                Assert.DoesNotContain("(no items)", screen);
+                session.Tap("baseline_refresh");
+                session.Wait(" · ");
                 var item = (string)session.Api(HttpMethod.Post, "recipes/shopping-list", Enumerable.Range(0, 7)).SelectToken("currentShoppingList[0].ingredientName");
                 Assert.Contains($"~~{item}~~", session.Tap(item));
-                Assert.True((bool)session.Api(HttpMethod.Post, "recipes/shopping-list", Enumerable.Range(0, 7))["currentShoppingList"].Single(i => (string)i["ingredientName"] == item)["checked"]);
-                var rows = session.Do("refresh 3").Split(Environment.NewLine).Where(line => line.Contains(" · ")).ToList();
-                Assert.Contains($"~~{item}~~", rows.Last());
+                Session.Until(() => (bool)session.Api(HttpMethod.Post, "recipes/shopping-list", Enumerable.Range(0, 7))["currentShoppingList"].Single(i => (string)i["ingredientName"] == item)["checked"], "the item is checked");
+                session.Do("refresh 3");
+                Session.Until(() => session.Phone.Screen.Split(Environment.NewLine).Last(line => line.Contains(" · ")).Contains($"~~{item}~~"), "checked items come last");
 
                 var monday = $"button: {Localization.ShoppingListMonday.ToUpper()}";
                 Assert.Contains($"{monday} [inactive]", session.Tap(monday));
@@ -267,7 +270,7 @@ namespace Zalvidex.Mobile.Tests
                 session.Act("type", "entry: \"5000\"", "7200");
                 session.Tap(Localization.Save);
 
-                Assert.Equal("Maria", (string)session.Api(HttpMethod.Get, "client-onboard/details")["name"]);
+                Session.Until(() => (string)session.Api(HttpMethod.Get, "client-onboard/details")["name"] == "Maria", "the name is saved");
                 Assert.Equal(7200, CrossSettings.Current.GetValueOrDefault("weight_key", 0));
             }
         }
@@ -283,7 +286,8 @@ namespace Zalvidex.Mobile.Tests
                 session.Wait("entry: \"Ana\"");
 
                 session.Api(HttpMethod.Delete, "client-onboard");
-                Assert.Contains("Nu se mai poate reseta", session.Tap(Localization.ProfileResetDetails));
+                session.Tap(Localization.ProfileResetDetails);
+                session.Wait("Nu se mai poate reseta");
                 session.Do("ok");
 
                 session.Api(HttpMethod.Put, "client-onboard", Session.Answers());
@@ -370,12 +374,12 @@ namespace Zalvidex.Mobile.Tests
 
                 var accessToken = session.Stored("AccessToken");
                 session.Do("refresh 1");
-                Assert.NotEqual(accessToken, session.Stored("AccessToken"));
+                Session.Until(() => session.Stored("AccessToken") != accessToken, "the token near expiry is refreshed");
 
                 session.EndSession();
                 session.Do("refresh 1");
+                Session.Until(() => session.Stored("IdentityToken") != identityToken, "a refused refresh signs in again");
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
-                Assert.NotEqual(identityToken, session.Stored("IdentityToken"));
             }
         }
     }

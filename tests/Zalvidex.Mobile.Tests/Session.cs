@@ -85,6 +85,19 @@ namespace Zalvidex.Mobile.Tests
         public string Wait(string text) => Phone.Do($"wait {text}");
 
         /// <summary>
+        /// Waits up to ten seconds for what the app does in the background, such as a call to the
+        /// server, to come true.
+        /// </summary>
+        public static void Until(Func<bool> condition, string what)
+        {
+            for (var tries = 0; !condition(); tries++)
+            {
+                Assert.True(tries < 100, what);
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>
         /// Stops the app and starts it again, as after the phone closed it.
         /// </summary>
         public void Restart()
