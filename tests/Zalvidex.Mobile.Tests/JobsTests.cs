@@ -97,7 +97,7 @@ namespace Zalvidex.Mobile.Tests
         {
             using (var session = Session.SignedIn(ChildAndDays))
             {
-                session.Wait(Localization.OnBoardingSelectPlanTitle);
+                session.Wait("piept de pui");
                 Assert.Contains(Localization.OnBoardValidationAlert, session.Tap(Localization.OnBoardingNext));
                 session.Do("ok");
 
@@ -116,7 +116,7 @@ namespace Zalvidex.Mobile.Tests
             using (var session = Session.SignedIn(Session.Answers(headStartDays: 3)))
             {
                 var start = DateTime.Today.AddDays(-3);
-                Assert.Contains($"date: {start:yyyy-MM-dd} (disabled)", session.Wait(Localization.StartDietMenuTitle));
+                session.Wait($"date: {start:yyyy-MM-dd} (disabled)");
 
                 session.Api(HttpMethod.Delete, "client-onboard");
                 session.Tap(Localization.StartDietMenuButton);
@@ -185,9 +185,9 @@ namespace Zalvidex.Mobile.Tests
                 var detail = session.Api(HttpMethod.Get, $"recipes/{first["code"]}/details");
 
                 session.Tap(((string)first["name"]).ToLower());
-                var screen = session.Wait(Localization.PreparationMode);
+                session.Wait(Localization.PreparationMode);
+                var screen = session.Wait((string)detail["summary"]);
                 Assert.Contains((string)detail["name"], screen);
-                Assert.Contains((string)detail["summary"], screen);
                 Assert.Contains(string.Join(", ", detail["vitamins"].Values<string>()), screen);
                 var composition = detail["composition"].First;
                 Assert.Contains($"{((decimal)composition["quantity"]).ToString("0.##", CultureInfo.GetCultureInfo("ro-RO"))} {composition["measurementUnitName"]} {composition["ingredientName"]}", screen);
@@ -219,7 +219,8 @@ namespace Zalvidex.Mobile.Tests
                 session.Wait(recipes[1]);
 
                 session.Tap(recipes[1]);
-                Assert.Contains(recipes[1], session.Wait(Localization.PreparationMode));
+                session.Wait(Localization.PreparationMode);
+                session.Wait(recipes[1]);
             }
         }
 
@@ -243,6 +244,7 @@ namespace Zalvidex.Mobile.Tests
 
                 var monday = $"button: {Localization.ShoppingListMonday.ToUpper()}";
                 Assert.Contains($"{monday} [inactive]", session.Tap(monday));
+                session.Wait(" · ");
 
                 Assert.Contains("Generare", session.Tap("baseline_refresh"));
                 session.Do("no");
