@@ -46,7 +46,7 @@ namespace Zalvidex.Mobile.Controls
           Color.FromHex("#EAEAEA"), defaultBindingMode: BindingMode.OneWay);
 
         public static readonly BindableProperty SelectedBackgroundColorProperty =
-          BindableProperty.Create("EnabledBackgroundColor", typeof(Color), typeof(CustomImageButton),
+          BindableProperty.Create(nameof(SelectedBackgroundColor), typeof(Color), typeof(CustomImageButton),
           Color.FromHex("#F39C93"), defaultBindingMode: BindingMode.OneWay);
 
         public static readonly BindableProperty DisabledBackgroundColorProperty =
@@ -147,11 +147,23 @@ namespace Zalvidex.Mobile.Controls
             set { SetValue(ImageSrcProperty, value); }
         }
 
-        public string SelectedImageSrc { get; set; }
+        public string SelectedImageSrc
+        {
+            get { return (string)GetValue(SelectedImageSrcProperty); }
+            set { SetValue(SelectedImageSrcProperty, value); }
+        }
 
-        public string UnselectedImageSrc { get; set; }
+        public string UnselectedImageSrc
+        {
+            get { return (string)GetValue(UnselectedImageSrcProperty); }
+            set { SetValue(UnselectedImageSrcProperty, value); }
+        }
 
-        public string DisabledImageSrc { get; set; }
+        public string DisabledImageSrc
+        {
+            get { return (string)GetValue(DisabledImageSrcProperty); }
+            set { SetValue(DisabledImageSrcProperty, value); }
+        }
 
         #endregion
 
@@ -166,9 +178,8 @@ namespace Zalvidex.Mobile.Controls
             rootFrame.BackgroundColor = IsSelected ? SelectedBackgroundColor : IsEnabled ? EnabledBackgroundColor : DisabledBackgroundColor;
 
             // This runs before any property set from markup, so ImageSrc takes whatever
-            // UnselectedImageSrc holds at that moment. Later changes to the plain image properties
-            // raise no change, so they are only picked up when IsEnabled or IsSelected next
-            // changes.
+            // UnselectedImageSrc holds at that moment. Later changes to the image properties are
+            // only picked up when IsEnabled or IsSelected next changes.
             ImageSrc = UnselectedImageSrc;
 
             // Disabled captions reuse the disabled background colour as their text colour, so

@@ -36,7 +36,7 @@ namespace Zalvidex.Mobile.Controls
         }
 
         /// <summary>
-        /// The grid is built only when ItemsSource is assigned a non-null list. Changing items
+        /// The grid is built anew whenever ItemsSource is assigned a non-null list. Changing items
         /// inside the same list does not rebuild it.
         /// </summary>
         protected override void OnPropertyChanged(string propertyName = null)
@@ -51,6 +51,9 @@ namespace Zalvidex.Mobile.Controls
 
         private void InitializeView()
         {
+            Children.Clear();
+            RowDefinitions.Clear();
+            ColumnDefinitions.Clear();
             CalculateLayout();
             AppendButtons();
         }

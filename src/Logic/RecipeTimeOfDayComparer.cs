@@ -18,9 +18,13 @@ namespace Zalvidex.Mobile.Logic
                 return 0;
             }
 
-            // Distinct labels of equal rank, such as two unknown ones, return 1 in both
-            // directions.
-            if (GetRanking(a) >= GetRanking(b))
+            // Distinct labels of equal rank, such as two unknown ones, compare as equal.
+            if (GetRanking(a) == GetRanking(b))
+            {
+                return 0;
+            }
+
+            if (GetRanking(a) > GetRanking(b))
             {
                 return 1;
             }

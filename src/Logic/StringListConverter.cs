@@ -18,9 +18,9 @@ namespace Zalvidex.Mobile.Logic
                 throw new InvalidOperationException("The target must be a String");
             }
 
-            // A null value throws on the ToArray call instead of giving an empty string.
+            // A null value gives an empty string.
             var items = (List<string>)value;
-            return string.Join(", ", items.ToArray());
+            return items == null ? string.Empty : string.Join(", ", items.ToArray());
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

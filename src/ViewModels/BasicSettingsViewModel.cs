@@ -186,12 +186,14 @@ namespace Zalvidex.Mobile.ViewModels
                 _loadedDetails.IsBoy = IsBoy;
                 // Egg, milk and diversification choices are not copied back, so only name and sex
                 // reach the store. If loading failed, _loadedDetails is null and this throws into
-                // the catch below.
+                // the catch below, which tells the user.
                 await _onBoardingData.SetOnBoardingDataAsync(_loadedDetails);
             }
             catch(Exception ex)
             {
                 Crashes.TrackError(ex);
+                await _pageDialogService.DisplayAlertAsync(Localization.OnBoardValidationAlertTitle, Localization.OnBoardValidationCommunicationAlert,
+                    Localization.DialogUnderstandButton);
             }
             finally
             {

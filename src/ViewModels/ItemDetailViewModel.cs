@@ -63,10 +63,17 @@ namespace Zalvidex.Mobile.ViewModels
                 return;
             }
 
-            // Not inside a try, so a failed fetch or a null result escapes this async void method.
-            Item = await _recipeDetailRepository.GetDetail(recipeCode);
-            DisplayVitamins = Item.DisplayVitamins;
-            SetMealTypeText();
+            // A failed fetch or a null result is logged and the page stays empty.
+            try
+            {
+                Item = await _recipeDetailRepository.GetDetail(recipeCode);
+                DisplayVitamins = Item.DisplayVitamins;
+                SetMealTypeText();
+            }
+            catch (Exception exception)
+            {
+                Crashes.TrackError(exception);
+            }
         }
 
         private void SetMealTypeText()

@@ -30,6 +30,7 @@ namespace Zalvidex.Mobile.ViewModels
         private readonly IPageDialogService _pageDialogService;
         private bool _isActive;
         private bool _canRefresh;
+        private bool _reloadRequested;
         private ObservableCollection<DayOfWeek> _selectedDays;
 
         public event EventHandler IsActiveChanged;
@@ -130,21 +131,27 @@ namespace Zalvidex.Mobile.ViewModels
         }
 
         /// <summary>
-        /// IsBusy guards against overlapping loads. A second call while one runs returns at once
-        /// and does not queue. Errors are reported to App Center and swallowed, so the list may be
-        /// left empty.
+        /// IsBusy guards against overlapping loads. A call while one runs returns at once and has
+        /// the running load go once more, so the list ends up built for the latest day selection.
+        /// Errors are reported to App Center and swallowed, so the list may be left empty.
         /// </summary>
         private async Task LoadItemsAsync()
         {
             if (IsBusy)
             {
+                _reloadRequested = true;
                 return;
             }
 
             IsBusy = true;
             try
             {
-                await LoadItemsCore();
+                do
+                {
+                    _reloadRequested = false;
+                    await LoadItemsCore();
+                }
+                while (_reloadRequested);
             }
             catch (Exception exception)
             {
@@ -184,7 +191,7 @@ namespace Zalvidex.Mobile.ViewModels
             if (isConfirmed)
             {
                 await _repository.GenerateAsync();
-                // If a load is already in progress, this reload is skipped by the IsBusy guard.
+                // If a load is already in progress, it loads once more after this.
                 await LoadItemsAsync();
             }
         }

@@ -46,10 +46,19 @@ namespace Zalvidex.Mobile.ViewModels
                 client.SetBearerToken(await SecureStorage.GetAsync("AccessToken"));
                 
                 // The date is sent in the path as yyyyMMdd, e.g. 2024-03-05 becomes 20240305. A
-                // failed status only shows an alert, and the page still navigates back afterwards.
-                var response = await client.PostAsync($"recipes/generate/{planStartDate:yyyyMMdd}", new StringContent(string.Empty, Encoding.UTF8, "application/json"));
-                if (!response.IsSuccessStatusCode)
+                // failed status or request only shows an alert, and the page still navigates back
+                // afterwards.
+                try
                 {
+                    var response = await client.PostAsync($"recipes/generate/{planStartDate:yyyyMMdd}", new StringContent(string.Empty, Encoding.UTF8, "application/json"));
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        await _pageDialogService.DisplayAlertAsync(Localization.StartDietMenuPreparation, Localization.StartDietMenuPreparationError, "OK");
+                    }
+                }
+                catch (Exception exception)
+                {
+                    Crashes.TrackError(exception);
                     await _pageDialogService.DisplayAlertAsync(Localization.StartDietMenuPreparation, Localization.StartDietMenuPreparationError, "OK");
                 }
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Prism.Navigation;
@@ -12,7 +13,7 @@ namespace Zalvidex.Mobile.Tests
     /// <summary>
     /// Records what the view models and services under test hand to their collaborators.
     /// </summary>
-    public class Fakes : INavigationService, IPageDialogService, IPrerequisiteService, IOnBoardingDietPlanData, IOnBoardingData, IUserDetails, IAuthenticationService
+    public class Fakes : INavigationService, IPageDialogService, IPrerequisiteService, IOnBoardingDietPlanData, IOnBoardingData, IUserDetails, IAuthenticationService, IShoppingListData
     {
         public List<string> Navigations { get; } = new List<string>();
         public List<string> Alerts { get; } = new List<string>();
@@ -21,6 +22,9 @@ namespace Zalvidex.Mobile.Tests
         public OnBoardingInfoDetails Details { get; set; } = new OnBoardingInfoDetails();
         public UserInfoDetails User { get; set; } = new UserInfoDetails { LanguageCode = "ro-RO" };
         public bool IsAuthenticated { get; set; } = true;
+        public bool SaveSucceeds { get; set; } = true;
+        public TaskCompletionSource<ShoppingList> ShoppingListLoad { get; } = new TaskCompletionSource<ShoppingList>();
+        public List<List<DayOfWeek>> DaysAsked { get; } = new List<List<DayOfWeek>>();
 
         public Task NavigateAsync(string name) => NavigateAsync(name, null);
 
@@ -53,7 +57,7 @@ namespace Zalvidex.Mobile.Tests
         public Task<bool> SetOnBoardingDataAsync(OnBoardingInfoDetails item)
         {
             Saved.Add(new OnBoardingInfoDetails { Name = item.Name, DiversificationType = item.DiversificationType, HeadStartDays = item.HeadStartDays, AllowEggs = item.AllowEggs, AllowMilk = item.AllowMilk, IsBoy = item.IsBoy, DietPlanCode = item.DietPlanCode });
-            return Task.FromResult(true);
+            return Task.FromResult(SaveSucceeds);
         }
 
         public Task ResetOnBoardingDetailsAsync() => Task.CompletedTask;
@@ -75,5 +79,15 @@ namespace Zalvidex.Mobile.Tests
         public Task PerformLogoutAsync() => Task.CompletedTask;
 
         public Task<string> GetAccessTokenAsync() => Task.FromResult("token");
+
+        public Task GenerateAsync() => Task.CompletedTask;
+
+        public Task SetCheckedAsync(string code, List<DayOfWeek> dayOfWeeks) => Task.CompletedTask;
+
+        public Task<ShoppingList> GetShoppingListAsync(List<DayOfWeek> dayOfWeeks, bool forceRefresh = false)
+        {
+            DaysAsked.Add(dayOfWeeks);
+            return ShoppingListLoad.Task;
+        }
     }
 }

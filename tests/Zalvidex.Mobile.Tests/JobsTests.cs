@@ -98,15 +98,15 @@ namespace Zalvidex.Mobile.Tests
             using (var session = Session.SignedIn(ChildAndDays))
             {
                 session.Wait("piept de pui");
-                Assert.Contains(Localization.OnBoardValidationAlert, session.Tap(Localization.OnBoardingNext));
-                session.Do("ok");
-
                 var screen = session.Tap("piept de pui");
                 Assert.Contains("fulgi de ovăz · [not selected] (disabled)", screen);
+
+                session.Tap("piept de pui");
+                session.Tap("măr");
                 session.Tap(Localization.OnBoardingNext);
                 session.Wait(Localization.StartDietMenuTitle);
 
-                Assert.Equal("CARNE-LEGUME-FRUCTE", (string)session.Api(HttpMethod.Get, "client-onboard/details")["dietPlanCode"]);
+                Assert.Equal("FRUCTE-CEREALE", (string)session.Api(HttpMethod.Get, "client-onboard/details")["dietPlanCode"]);
             }
         }
 
@@ -117,6 +117,13 @@ namespace Zalvidex.Mobile.Tests
             {
                 var start = DateTime.Today.AddDays(-3);
                 session.Wait($"date: {start:yyyy-MM-dd} (disabled)");
+
+                Environment.SetEnvironmentVariable("ZALVIDEX_MENU_URL", Session.FreeUrl());
+                session.Tap(Localization.StartDietMenuButton);
+                session.Wait(Localization.StartDietMenuPreparationError);
+                session.Do("ok");
+                session.Wait($"date: {start:yyyy-MM-dd} (disabled)");
+                Environment.SetEnvironmentVariable("ZALVIDEX_MENU_URL", session.Url);
 
                 session.Api(HttpMethod.Delete, "client-onboard");
                 session.Tap(Localization.StartDietMenuButton);
@@ -199,6 +206,12 @@ namespace Zalvidex.Mobile.Tests
                 Session.Until(() => (string)session.Api(HttpMethod.Get, "recipes/favorite").SingleOrDefault()?["code"] == (string)first["code"], "the recipe is a favourite");
                 session.Do("back");
                 session.Wait("♥ red");
+
+                Environment.SetEnvironmentVariable("ZALVIDEX_API_URL", Session.FreeUrl());
+                session.Tap(((string)first["name"]).ToLower());
+                session.Wait(Localization.PreparationMode);
+                Session.Until(() => session.Errors.Contains("HttpRequestException"), "the failed fetch is reported");
+                Assert.DoesNotContain("[crash]", session.Errors);
             }
         }
 

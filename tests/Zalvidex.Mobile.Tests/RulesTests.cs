@@ -8,6 +8,7 @@ using Prism.Navigation;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
+using Zalvidex.Mobile.Controls;
 using Zalvidex.Mobile.Logic;
 using Zalvidex.Mobile.Logic.Helpers;
 using Zalvidex.Mobile.Models;
@@ -99,7 +100,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void SelectPlan_NarrowsIngredientsAndSavesTheFirstPlanHoldingEveryEnabledOne()
+        public void SelectPlan_NarrowsIngredientsAndSavesTheFirstPlanHoldingEverySelectedOne()
         {
             var fakes = new Fakes { Plans = Plans() };
             var viewModel = new SelectPlanViewModel(fakes, fakes, fakes, fakes);
@@ -112,18 +113,18 @@ namespace Zalvidex.Mobile.Tests
             viewModel.ItemSelectedCommand.Execute(ingredient["para"]);
             Assert.False(ingredient["para"].IsSelected);
 
+            viewModel.NextCommand.Execute(null);
+            Assert.Equal("fructe", fakes.Saved.Single().DietPlanCode);
+            Assert.Equal(nameof(Views.OnBoarding.LoadingPage), fakes.Navigations.Single());
+
             viewModel.ItemSelectedCommand.Execute(ingredient["dovlecel"]);
             Assert.Equal(new[] { "morcov", "dovlecel" }, viewModel.Ingredients.Where(i => i.IsEnabled).Select(i => i.Code));
-
-            viewModel.NextCommand.Execute(null);
-            Assert.Equal("legume", fakes.Saved.Single().DietPlanCode);
-            Assert.Equal(nameof(Views.OnBoarding.LoadingPage), fakes.Navigations.Single());
         }
 
         [Fact]
-        public void SelectPlan_WithNoPlanHoldingEveryEnabledIngredient_AlertsAndSavesNothing()
+        public void SelectPlan_WithNoPlanHoldingTheSelectedIngredients_AlertsAndSavesNothing()
         {
-            var fakes = new Fakes { Plans = Plans() };
+            var fakes = new Fakes { Plans = new AvailableDietPlans { Ingredients = Plans().Ingredients, Plans = new List<OnBoardingDietPlan>() } };
             var viewModel = new SelectPlanViewModel(fakes, fakes, fakes, fakes);
             viewModel.OnNavigatedTo(new NavigationParameters { { "OnBoardingDetails", new OnBoardingInfoDetails() } });
 
@@ -138,7 +139,7 @@ namespace Zalvidex.Mobile.Tests
         public void Diversification_StepsWithinZeroToMoreThanTenDays()
         {
             var fakes = new Fakes();
-            var viewModel = new DiversificationViewModel(fakes, fakes);
+            var viewModel = new DiversificationViewModel(fakes, fakes, fakes);
             viewModel.OnNavigatedTo(new NavigationParameters { { "OnBoardingDetails", new OnBoardingInfoDetails { Name = "Ana" } } });
 
             viewModel.SubtractCommand.Execute(null);
@@ -151,13 +152,52 @@ namespace Zalvidex.Mobile.Tests
             Assert.Equal(Localization.OnBoardingDiversificationStarted10PlusDays, viewModel.CurrentDiversificationValue.Label);
             viewModel.SubtractCommand.Execute(null);
             viewModel.ToggleMilkCommand.Execute(false);
+            fakes.SaveSucceeds = false;
             viewModel.ContinueCommand.Execute(null);
+            Assert.Equal(Localization.OnBoardValidationCommunicationAlert, fakes.Alerts.Single());
+            Assert.Empty(fakes.Navigations);
 
-            var saved = fakes.Saved.Single();
+            fakes.SaveSucceeds = true;
+            viewModel.ContinueCommand.Execute(null);
+            Assert.Equal(nameof(Views.OnBoarding.LoadingPage), fakes.Navigations.Single());
+            var saved = fakes.Saved.Last();
             Assert.Equal((short?)10, saved.HeadStartDays);
             Assert.False(saved.AllowMilk);
             Assert.True(saved.AllowEggs);
             Assert.Equal("Ana", saved.Name);
+        }
+
+        [Fact]
+        public void IngredientButtons_TakeTheirImagesAndANewIngredientList()
+        {
+            // The phone sets up the platform that the controls need.
+            using (new Session())
+            {
+                var button = new CustomImageButton();
+                button.SetValue(CustomImageButton.SelectedImageSrcProperty, "white.svg");
+                button.IsSelected = false;
+                button.IsSelected = true;
+                Assert.Equal("white.svg", button.ImageSrc);
+
+                var filter = new IngredientsFilterControl { ItemsSource = Plans().Ingredients.ToList() };
+                filter.ItemsSource = Plans().Plans.First().Ingredients.ToList();
+                Assert.Equal(2, filter.Children.Count);
+                Assert.Single(filter.RowDefinitions);
+            }
+        }
+
+        [Fact]
+        public void ShoppingList_DayTappedWhileLoading_LoadsAgainForTheLatestDays()
+        {
+            var fakes = new Fakes();
+            var viewModel = new ShoppingListViewModel(fakes, fakes, fakes);
+            viewModel.OnDayTappedCommand.Execute(DayOfWeek.Monday);
+            viewModel.OnDayTappedCommand.Execute(DayOfWeek.Tuesday);
+
+            fakes.ShoppingListLoad.SetResult(new ShoppingList { CurrentShoppingList = new List<ShoppingListItem>() });
+
+            Session.Until(() => fakes.DaysAsked.Count == 2 && !viewModel.IsBusy, "the list loads again");
+            Assert.DoesNotContain(DayOfWeek.Tuesday, fakes.DaysAsked.Last());
         }
 
         [Fact]

@@ -25,14 +25,13 @@ namespace Zalvidex.Mobile.Tests
         private static readonly HttpClient _http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
         private readonly Process _server;
         private readonly StringWriter _console = new StringWriter();
+        private readonly StringWriter _errors = new StringWriter();
         private readonly TextWriter _standardOutput = Console.Out;
+        private readonly TextWriter _standardError = Console.Error;
 
         public Session(int tokenLifetime = 3600, bool withApp = true)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
-            listener.Stop();
+            Url = FreeUrl();
             var serverFolder = AppContext.BaseDirectory.Replace(Path.Combine("tests", "Zalvidex.Mobile.Tests"), Path.Combine("stubs", "Server"));
             _server = Process.Start(new ProcessStartInfo("dotnet", $"\"{Path.Combine(serverFolder, "Zalvidex.Server.dll")}\" --urls {Url} --TokenLifetime {tokenLifetime}")
             {
@@ -49,6 +48,7 @@ namespace Zalvidex.Mobile.Tests
             Environment.SetEnvironmentVariable("ZALVIDEX_AUTHORITY", Url + "connect");
             Environment.SetEnvironmentVariable("ZALVIDEX_STORAGE", Directory.CreateTempSubdirectory().FullName);
             Console.SetOut(_console);
+            Console.SetError(_errors);
             if (withApp)
             {
                 Start();
@@ -64,6 +64,25 @@ namespace Zalvidex.Mobile.Tests
         /// sounds.
         /// </summary>
         public string Printed => _console.ToString();
+
+        /// <summary>
+        /// What went to standard error: the errors the app tracked, and "[crash]" for an
+        /// exception that escaped it.
+        /// </summary>
+        public string Errors => _errors.ToString();
+
+        /// <summary>
+        /// An address on this machine that nothing listens on yet: the stand-in server's, or one
+        /// out of reach.
+        /// </summary>
+        public static string FreeUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
+            listener.Stop();
+            return url;
+        }
 
         public string Do(string input) => Phone.Do(input);
 
@@ -178,6 +197,7 @@ namespace Zalvidex.Mobile.Tests
         {
             Phone?.Stop();
             Console.SetOut(_standardOutput);
+            Console.SetError(_standardError);
             _server.Kill();
             _server.WaitForExit();
         }

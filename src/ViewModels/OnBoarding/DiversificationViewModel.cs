@@ -5,6 +5,7 @@ using Zalvidex.Mobile.Services.Infrastructure;
 using Zalvidex.Mobile.Views.OnBoarding;
 using Prism.Commands;
 using Prism.Navigation;
+using Prism.Services;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
@@ -20,6 +21,7 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
     public class DiversificationViewModel : ViewModelBase
     {
         private readonly IPrerequisiteService _prerequisiteService;
+        private readonly IPageDialogService _pageDialogService;
 
         private OnBoardingInfoDetails _details;
 
@@ -71,10 +73,11 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
 
         public ICommand ContinueCommand { get; set; }
 
-        public DiversificationViewModel(INavigationService navigationService, IPrerequisiteService prerequisiteService)
+        public DiversificationViewModel(INavigationService navigationService, IPrerequisiteService prerequisiteService, IPageDialogService pageDialogService)
             : base(navigationService)
         {
             _prerequisiteService = prerequisiteService;
+            _pageDialogService = pageDialogService;
             InitDefaultData();
             InitCommands();
         }
@@ -168,14 +171,20 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
 
         /// <summary>
         /// Copies the choices into the details passed on navigation, saves them, then opens the
-        /// loading page. It relies on OnNavigatedTo having set _details.
+        /// loading page; a failed save keeps the user here with an alert. It relies on
+        /// OnNavigatedTo having set _details.
         /// </summary>
         private async void OnContinueTappedAsync()
         {
             _details.HeadStartDays = _currentDiversificationValue.NumberOfDays;
             _details.AllowEggs = AllowEggs;
             _details.AllowMilk = AllowMilk;
-            await _prerequisiteService.SetOnBoardingInfoAsync(_details);
+            if (!await _prerequisiteService.SetOnBoardingInfoAsync(_details))
+            {
+                await _pageDialogService.DisplayAlertAsync(Localization.OnBoardValidationAlertTitle, Localization.OnBoardValidationCommunicationAlert,
+                    Localization.DialogUnderstandButton);
+                return;
+            }
 
             await NavigationService.NavigateAsync(nameof(LoadingPage), new NavigationParameters()
             {

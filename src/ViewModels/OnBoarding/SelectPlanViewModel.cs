@@ -17,7 +17,7 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
 {
     /// <summary>
     /// Onboarding step where the user narrows the diet plans by picking ingredients; the first plan
-    /// that holds every still-enabled ingredient is saved.
+    /// that holds every selected ingredient is saved.
     /// </summary>
     public class SelectPlanViewModel : ViewModelBase
     {
@@ -154,20 +154,20 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
         }
 
         /// <summary>
-        /// Picks the first plan whose ingredients cover all enabled ingredients, saves its code and
+        /// Picks the first plan whose ingredients cover all selected ingredients, saves its code and
         /// opens the loading page. IsBusy is cleared on the failure paths only.
         /// </summary>
         private async void OnNext()
         {
             IsBusy = true;
 
-            var allEnabled = Ingredients.Where(x => x.IsEnabled);
+            var allSelected = Ingredients.Where(x => x.IsSelected);
 
-            var selectedValue = Values.FirstOrDefault(plan => allEnabled.All(x => plan.Ingredients.Any(y => y.Code == x.Code)));
+            var selectedValue = Values.FirstOrDefault(plan => allSelected.All(x => plan.Ingredients.Any(y => y.Code == x.Code)));
 
             SelectedValue = selectedValue;
 
-            // No plan covers the enabled set, so the user is warned and nothing is saved.
+            // No plan covers the selected set, so the user is warned and nothing is saved.
             if (SelectedValue == null)
             {
                 await _pageDialogService.DisplayAlertAsync(Localization.OnBoardValidationAlertTitle,
