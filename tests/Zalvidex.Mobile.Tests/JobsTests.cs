@@ -274,9 +274,7 @@ namespace Zalvidex.Mobile.Tests
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
-                session.Do("menu");
-                session.Tap(Localization.ProfileInfo);
-                var screen = session.Wait("entry: \"Ana\"");
+                var screen = OpenProfile(session);
                 Assert.Contains($"[{Localization.ProfileDiversificationTypeClassic}]", screen);
                 Assert.Contains($"[{Localization.Yes}]", screen);
                 Assert.Contains("entry: \"5000\"", screen);
@@ -296,9 +294,7 @@ namespace Zalvidex.Mobile.Tests
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
-                session.Do("menu");
-                session.Tap(Localization.ProfileInfo);
-                session.Wait("entry: \"Ana\"");
+                OpenProfile(session);
 
                 session.Api(HttpMethod.Delete, "client-onboard");
                 session.Tap(Localization.ProfileResetDetails);
@@ -319,9 +315,7 @@ namespace Zalvidex.Mobile.Tests
             {
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
                 var identityToken = session.Stored("IdentityToken");
-                session.Do("menu");
-                session.Tap(Localization.ProfileInfo);
-                session.Wait("entry: \"Ana\"");
+                OpenProfile(session);
 
                 session.Tap(Localization.BasicSettingsChangePassword);
                 Assert.Contains("[launcher] https://accounts.weaning-planner.example/AccountPassword/ForgotPassword?isMobile=true&cultureCode=ro-RO", session.Printed);
@@ -342,9 +336,7 @@ namespace Zalvidex.Mobile.Tests
             {
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
                 var refreshToken = session.Stored("RefreshToken");
-                session.Do("menu");
-                session.Tap(Localization.ProfileInfo);
-                session.Wait("entry: \"Ana\"");
+                OpenProfile(session);
 
                 session.Tap(Localization.BasicSettingsLogout);
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
@@ -396,6 +388,16 @@ namespace Zalvidex.Mobile.Tests
                 Session.Until(() => session.Stored("IdentityToken") != identityToken, "a refused refresh signs in again");
                 session.Wait($"({DateTime.Today:dd.MM.yyyy})");
             }
+        }
+
+        /// <summary>
+        /// Opens the profile from the side menu and waits for the child's name.
+        /// </summary>
+        private static string OpenProfile(Session session)
+        {
+            session.Do("menu");
+            session.Tap(Localization.ProfileInfo);
+            return session.Wait("entry: \"Ana\"");
         }
     }
 }
