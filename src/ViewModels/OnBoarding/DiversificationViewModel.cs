@@ -27,7 +27,7 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
 
         #region Diversification
 
-        private List<DiversificationStartValue> _diversificationListList;
+        private List<DiversificationStartValue> _diversificationList;
 
         private DiversificationStartValue _currentDiversificationValue;
 
@@ -51,8 +51,8 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
 
         public List<DiversificationStartValue> DiversificationList
         {
-            get => _diversificationListList;
-            set => SetProperty(ref _diversificationListList, value);
+            get => _diversificationList;
+            set => SetProperty(ref _diversificationList, value);
         }
 
         public DiversificationStartValue CurrentDiversificationValue
