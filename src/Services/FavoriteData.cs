@@ -29,10 +29,10 @@ namespace Zalvidex.Mobile.Services
                 client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
                 // The request needs no body; the recipe code in the path carries all the input.
-                var responce = await client.PostAsync($"recipes/favorite/{code}", new StringContent(string.Empty));
+                var response = await client.PostAsync($"recipes/favorite/{code}", new StringContent(string.Empty));
                 // Failure is reported only as false; the caller cannot tell an auth error from a
                 // server error.
-                return responce.IsSuccessStatusCode;
+                return response.IsSuccessStatusCode;
             }
         }
 
@@ -42,12 +42,12 @@ namespace Zalvidex.Mobile.Services
             {
                 client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
-                var responce = await client.GetAsync("recipes/favorite");
-                if (responce.IsSuccessStatusCode)
-                    return JsonConvert.DeserializeObject<IEnumerable<FavoriteRecipe>>(await responce.Content.ReadAsStringAsync());
+                var response = await client.GetAsync("recipes/favorite");
+                if (response.IsSuccessStatusCode)
+                    return JsonConvert.DeserializeObject<IEnumerable<FavoriteRecipe>>(await response.Content.ReadAsStringAsync());
                 // Any non-success status, including 404, surfaces as a plain Exception carrying
                 // the reason phrase.
-                throw new Exception(responce.ReasonPhrase);
+                throw new Exception(response.ReasonPhrase);
             }
         }
     }

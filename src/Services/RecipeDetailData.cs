@@ -26,12 +26,12 @@ namespace Zalvidex.Mobile.Services
             {
                 client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
-                var responce = await client.GetAsync($"recipes/{code}/details");
+                var response = await client.GetAsync($"recipes/{code}/details");
                 // A missing recipe throws a general Exception here, not a dedicated not-found
                 // type.
-                if (!responce.IsSuccessStatusCode)
-                    throw new Exception(responce.ReasonPhrase);
-                return JsonConvert.DeserializeObject<RecipeDetail>(await responce.Content.ReadAsStringAsync());
+                if (!response.IsSuccessStatusCode)
+                    throw new Exception(response.ReasonPhrase);
+                return JsonConvert.DeserializeObject<RecipeDetail>(await response.Content.ReadAsStringAsync());
             }
         }
     }

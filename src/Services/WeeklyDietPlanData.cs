@@ -62,14 +62,14 @@ namespace Zalvidex.Mobile.Services
             {
                 client.BaseAddress = new Uri(Configuration.Settings.ApiUrl);
                 client.SetBearerToken(await _authenticationService.GetAccessTokenAsync());
-                var responce = await client.GetAsync("recipes");
-                if (responce.IsSuccessStatusCode)
-                    return JsonConvert.DeserializeObject<IEnumerable<WeeklyDietPlanRecipe>>(await responce.Content.ReadAsStringAsync());
+                var response = await client.GetAsync("recipes");
+                if (response.IsSuccessStatusCode)
+                    return JsonConvert.DeserializeObject<IEnumerable<WeeklyDietPlanRecipe>>(await response.Content.ReadAsStringAsync());
                 // 404 is mapped to RecipesNotFoundException so callers can tell an empty plan from
                 // other failures.
-                if (responce.StatusCode == HttpStatusCode.NotFound)
+                if (response.StatusCode == HttpStatusCode.NotFound)
                     throw new RecipesNotFoundException();
-                throw new Exception(responce.ReasonPhrase);
+                throw new Exception(response.ReasonPhrase);
             }
         }
     }
