@@ -12,7 +12,7 @@ namespace Zalvidex.Mobile.Services
     public interface IShoppingListData
     {
         Task GenerateAsync();
-        Task SetCheckedAsync(string code, List<DayOfWeek> dayOfWeeks);
-        Task<ShoppingList> GetShoppingListAsync(List<DayOfWeek> dayOfWeeks, bool forceRefresh = false);
+        Task SetCheckedAsync(string code, List<DayOfWeek> daysOfWeek);
+        Task<ShoppingList> GetShoppingListAsync(List<DayOfWeek> daysOfWeek, bool forceRefresh = false);
     }
 }
