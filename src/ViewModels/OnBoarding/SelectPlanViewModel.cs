@@ -163,9 +163,7 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
 
             var allSelected = Ingredients.Where(x => x.IsSelected);
 
-            var selectedValue = Values.FirstOrDefault(plan => allSelected.All(x => plan.Ingredients.Any(y => y.Code == x.Code)));
-
-            SelectedValue = selectedValue;
+            SelectedValue = Values.FirstOrDefault(plan => allSelected.All(x => plan.Ingredients.Any(y => y.Code == x.Code)));
 
             // No plan covers the selected set, so the user is warned and nothing is saved.
             if (SelectedValue == null)
@@ -181,10 +179,8 @@ namespace Zalvidex.Mobile.ViewModels.OnBoarding
 
             _details.DietPlanCode = SelectedValue.Code;
 
-            var save = await _prerequisiteService.SetOnBoardingInfoAsync(_details);
-
             // A false result from the save keeps the user on this page with an alert.
-            if (!save)
+            if (!await _prerequisiteService.SetOnBoardingInfoAsync(_details))
             {
                 await _pageDialogService.DisplayAlertAsync(
                     Localization.OnBoardValidationAlertTitle,
