@@ -5,7 +5,7 @@ namespace Zalvidex.Mobile.Views
     using Zalvidex.Mobile.Logic;
     
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class ItemDetailPage : global::Xamarin.Forms.ContentPage
+    public partial class ItemDetailPage : ContentPage
     {
         /// <summary>
         /// Page has no code-behind logic; bindings in the XAML expect a BindingContext set by the
