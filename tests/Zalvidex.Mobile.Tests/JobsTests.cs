@@ -20,7 +20,7 @@ namespace Zalvidex.Mobile.Tests
         private static readonly object ChildAndDays = new { Name = "Ana", DiversificationType = "Clasic", IsBoy = false, HeadStartDays = 2, AllowEggs = true, AllowMilk = true };
 
         [Fact]
-        public void Job01_StartAndSignIn_OpensTheFirstOnboardingStep()
+        public void StartAndSignIn_OpensTheFirstOnboardingStep()
         {
             using (var session = new Session())
             {
@@ -33,7 +33,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job02_Language_DeviceCultureIsSavedOnTheServerAndLocally()
+        public void Language_DeviceCultureIsSavedOnTheServerAndLocally()
         {
             using (var session = new Session())
             {
@@ -45,7 +45,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job03_OnboardingChild_AsksForTheTypeThenSavesAndMovesOn()
+        public void OnboardingChild_AsksForTheTypeThenSavesAndMovesOn()
         {
             using (var session = new Session())
             {
@@ -67,7 +67,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job04_OnboardingDiversification_MoreThanTenDaysIsTooLateAndLeadsBack()
+        public void OnboardingDiversification_MoreThanTenDaysIsTooLateAndLeadsBack()
         {
             using (var session = Session.SignedIn(Child))
             {
@@ -93,7 +93,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job05_OnboardingPlan_IngredientsNarrowThePlansAndTheFirstHoldingThemIsSaved()
+        public void OnboardingPlan_IngredientsNarrowThePlansAndTheFirstHoldingThemIsSaved()
         {
             using (var session = Session.SignedIn(ChildAndDays))
             {
@@ -111,7 +111,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job06_StartDiet_BuildsTheMenuFromTheHeadStartDateOrAlerts()
+        public void StartDiet_BuildsTheMenuFromTheHeadStartDateOrAlerts()
         {
             using (var session = Session.SignedIn(Session.Answers(headStartDays: 3)))
             {
@@ -140,7 +140,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job07_WeeklyPlan_ShowsDaysAndMealsInOrderRefreshesAndOpensTheSources()
+        public void WeeklyPlan_ShowsDaysAndMealsInOrderRefreshesAndOpensTheSources()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -165,7 +165,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job08_FavouriteFromThePlan_TogglesOnTheServerAndPlaysWhenAdding()
+        public void FavouriteFromThePlan_TogglesOnTheServerAndPlaysWhenAdding()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -183,7 +183,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job09_RecipePage_ShowsTheRecipeAndItsHeartTogglesTheFavourite()
+        public void RecipePage_ShowsTheRecipeAndItsHeartTogglesTheFavourite()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -216,7 +216,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job10_FavouritesTab_ReloadsWhenShownAndOpensTheRecipe()
+        public void FavouritesTab_ReloadsWhenShownAndOpensTheRecipe()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -238,7 +238,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job11_ShoppingList_GeneratesChecksFiltersByDayAndShares()
+        public void ShoppingList_GeneratesChecksFiltersByDayAndShares()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -269,7 +269,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job12_Profile_ShowsTheChildAndSavesTheEdits()
+        public void Profile_ShowsTheChildAndSavesTheEdits()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -289,7 +289,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job13_Reset_ClearsTheAnswersAndRestartsOnboardingOrAlertsWhenRefused()
+        public void Reset_ClearsTheAnswersAndRestartsOnboardingOrAlertsWhenRefused()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -309,7 +309,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job14_Account_OpensTheAccountPagesAndDeletionSignsOut()
+        public void Account_OpensTheAccountPagesAndDeletionSignsOut()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -330,7 +330,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job15_LogOut_EndsTheSessionAndSignsInAgain()
+        public void LogOut_EndsTheSessionAndSignsInAgain()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -347,7 +347,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job16_MenuAndAbout_OpenTheTabsAndTheAboutPage()
+        public void MenuAndAbout_OpenTheTabsAndTheAboutPage()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true))
             {
@@ -369,7 +369,7 @@ namespace Zalvidex.Mobile.Tests
         }
 
         [Fact]
-        public void Job17_Session_SurvivesARestartRefreshesNearExpiryAndSignsInWhenRefused()
+        public void Session_SurvivesARestartRefreshesNearExpiryAndSignsInWhenRefused()
         {
             using (var session = Session.SignedIn(Session.Answers(), withPlan: true, tokenLifetime: 20))
             {
