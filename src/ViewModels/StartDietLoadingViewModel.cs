@@ -48,17 +48,18 @@ namespace Zalvidex.Mobile.ViewModels
                 // The date is sent in the path as yyyyMMdd, e.g. 2024-03-05 becomes 20240305. A
                 // failed status or request only shows an alert, and the page still navigates back
                 // afterwards.
+                HttpResponseMessage response = null;
                 try
                 {
-                    var response = await client.PostAsync($"recipes/generate/{planStartDate:yyyyMMdd}", new StringContent(string.Empty, Encoding.UTF8, "application/json"));
-                    if (!response.IsSuccessStatusCode)
-                    {
-                        await _pageDialogService.DisplayAlertAsync(Localization.StartDietMenuPreparation, Localization.StartDietMenuPreparationError, "OK");
-                    }
+                    response = await client.PostAsync($"recipes/generate/{planStartDate:yyyyMMdd}", new StringContent(string.Empty, Encoding.UTF8, "application/json"));
                 }
                 catch (Exception exception)
                 {
                     Crashes.TrackError(exception);
+                }
+
+                if (response == null || !response.IsSuccessStatusCode)
+                {
                     await _pageDialogService.DisplayAlertAsync(Localization.StartDietMenuPreparation, Localization.StartDietMenuPreparationError, "OK");
                 }
             }
