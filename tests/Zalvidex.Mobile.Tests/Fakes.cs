@@ -82,11 +82,11 @@ namespace Zalvidex.Mobile.Tests
 
         public Task GenerateAsync() => Task.CompletedTask;
 
-        public Task SetCheckedAsync(string code, List<DayOfWeek> dayOfWeeks) => Task.CompletedTask;
+        public Task SetCheckedAsync(string code, List<DayOfWeek> daysOfWeek) => Task.CompletedTask;
 
-        public Task<ShoppingList> GetShoppingListAsync(List<DayOfWeek> dayOfWeeks, bool forceRefresh = false)
+        public Task<ShoppingList> GetShoppingListAsync(List<DayOfWeek> daysOfWeek, bool forceRefresh = false)
         {
-            DaysAsked.Add(dayOfWeeks);
+            DaysAsked.Add(daysOfWeek);
             return ShoppingListLoad.Task;
         }
     }
